@@ -49,19 +49,19 @@ public class Scene
 
 		menu.numberTextures = Textures("num", 11, 32, 32);
 		menu.numberWhiteTextures = Textures("white", 10, 32, 48);
-		menu.fpsTexture = Textures("fpsTexture", 1, 64, 32)[0];
-		menu.scoreTexture = Textures("scoreTexture", 1, 128, 48)[0];
-		menu.btnReTry = Textures("btnReTry", 1, 128, 64)[0];
-		menu.btnTopPage = Textures("btnTopPage", 1, 128, 64)[0];
-		menu.backgroundTex = Textures("backgroundTex", 1, 800, 64)[0];
+		menu.fpsTexture = Texture("fpsTexture", 64, 32);
+		menu.scoreTexture = Texture("scoreTexture", 128, 48);
+		menu.btnReTry = Texture("btnReTry", 128, 64);
+		menu.btnTopPage = Texture("btnTopPage", 128, 64);
+		menu.backgroundTex = Texture("backgroundTex", 800, 64);
 		menu.fullBtnTex = Textures("fullBtnTex", 2, 64, 64);
 		menu.fullBtnTexAct = Textures("fullBtnTexAct", 2, 64, 64);
 		menu.signalBtnTex = Textures("signalBtnTex", 2, 64, 64);
 		menu.signalBtnTexAct = Textures("signalBtnTexAct", 2, 64, 64);
-		menu.cancelBtnTex = Textures("cancelBtnTex", 1, 64, 64)[0];
-		menu.cancelBtnTexAct = Textures("cancelBtnTexAct", 1, 64, 64)[0];
+		menu.cancelBtnTex = Texture("cancelBtnTex", 64, 64);
+		menu.cancelBtnTexAct = Texture("cancelBtnTexAct", 64, 64);
 		menu.styleExitBtn = new GUIStyle();
-		menu.styleExitBtn.normal.background = Textures("exitBtn", 1, 64, 64)[0];
+		menu.styleExitBtn.normal.background = Texture("exitBtn", 64, 64);
 		menu.optionsSkin = new GUISkin();
 	}
 
@@ -72,14 +72,19 @@ public class Scene
 		return child;
 	}
 
-	// Blank textures: one of that name alone, or name0, name1 … for more.
+	// A blank texture of that name.
+	static Texture2D Texture(string name, int width, int height)
+	{
+		Texture2D texture = new Texture2D(width, height);
+		texture.name = name;
+		return texture;
+	}
+
+	// Blank textures named name0, name1 …
 	static Texture2D[] Textures(string name, int count, int width, int height)
 	{
 		Texture2D[] textures = new Texture2D[count];
-		for (int i = 0; i < count; i++) {
-			textures[i] = new Texture2D(width, height);
-			textures[i].name = count == 1 ? name : name + i;
-		}
+		for (int i = 0; i < count; i++) textures[i] = Texture(name + i, width, height);
 		return textures;
 	}
 
