@@ -112,7 +112,9 @@ public class Scene
 		case "touch":
 			Input.touches = new Touch[(n.Length - 1) / 4];
 			for (int i = 0; i < Input.touches.Length; i++) {
-				Input.touches[i] = new Touch { phase = Enum.Parse<TouchPhase>(w[1], true), position = new Vector2(n[1 + 4 * i], n[2 + 4 * i]), deltaPosition = new Vector2(n[3 + 4 * i], n[4 + 4 * i]) };
+				// A finger that did not move is stationary, as on the device.
+				string phase = w[1] == "moved" && n[3 + 4 * i] == 0 && n[4 + 4 * i] == 0 ? "stationary" : w[1];
+				Input.touches[i] = new Touch { phase = Enum.Parse<TouchPhase>(phase, true), position = new Vector2(n[1 + 4 * i], n[2 + 4 * i]), deltaPosition = new Vector2(n[3 + 4 * i], n[4 + 4 * i]) };
 			}
 			Frame();
 			break;
