@@ -131,8 +131,12 @@ public class AppTests
 		Run("touch moved 400 300 50 20");
 		Assert.Equal(-15, Yaw(), 3);
 		Assert.True(scene.vRot.localRotation.x > 0);
+		Run("touch stationary 400 300 0 0");
+		Assert.Equal(-15, Yaw(), 3);
 		Run("touch moved 300 300 -20 0 500 300 20 0");
 		Assert.Equal(-0.4f, scene.zoom.localPosition.z, 3);
+		Run("touch moved 300 300 0 0 540 300 40 0");
+		Assert.Equal(-0.8f, scene.zoom.localPosition.z, 3);
 	}
 
 	[Fact]

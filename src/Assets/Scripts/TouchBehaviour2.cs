@@ -50,7 +50,7 @@ public class TouchBehaviour2 : MonoBehaviour
 		    // 1本指のドラッグ操作
 		    if(Input.GetTouch(0).phase == TouchPhase.Moved){
 			   speed = new Vector3(-Input.GetTouch(0).deltaPosition.x*0.1f, Input.GetTouch(0).deltaPosition.y*0.1f, 0);	
-			}else{
+			}else if(Input.touchCount == 1){
 				return;
 			}
 			
