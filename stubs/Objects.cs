@@ -31,8 +31,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(Type type) { return components.Find(type.IsInstanceOfType); }
+		public T GetComponent<T>() where T : Component { return (T)components.Find(c => c is T); }
 	}
 
 	public class Component : Object
@@ -40,7 +39,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 	}
 
 	public enum Space { World }

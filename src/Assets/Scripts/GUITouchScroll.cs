@@ -248,7 +248,7 @@ public class GUITouchScroll : MonoBehaviour
     	
     	
     	// バストショットに戻す
-    	TouchBehaviour2 targetCamera = (TouchBehaviour2)GetComponent(typeof(TouchBehaviour2));
+    	TouchBehaviour2 targetCamera = GetComponent<TouchBehaviour2>();
     	targetCamera.ResetCamera();
     	targetCamera.SetEnableTouch( true );
     }
@@ -287,7 +287,7 @@ public class GUITouchScroll : MonoBehaviour
     		tempRect = new Rect(0, 0, fullBtnTex[0].width, fullBtnTex[0].height);
     		if( GUI.Button(tempRect, string.Empty, GetButtonStyle(fullBtnTex[fullscreenMode], fullBtnTexAct[fullscreenMode])) ){
     			
-    			TouchBehaviour2 targetCamera = (TouchBehaviour2)GetComponent(typeof(TouchBehaviour2));
+    			TouchBehaviour2 targetCamera = GetComponent<TouchBehaviour2>();
     			
     			
     			if(fullscreenMode == 0){
@@ -493,7 +493,7 @@ public class GUITouchScroll : MonoBehaviour
     	
     	
     	
-    	TouchBehaviour2 targetCamera = (TouchBehaviour2)GetComponent(typeof(TouchBehaviour2));
+    	TouchBehaviour2 targetCamera = GetComponent<TouchBehaviour2>();
     	targetCamera.ResetCamera();
     	targetCamera.SetEnableTouch( false );
     	
