@@ -27,7 +27,7 @@ public class GUITouchScroll : MonoBehaviour
     
     public	Texture2D[] 		signalBtnTex 					= new Texture2D[2];
     public	Texture2D[] 		signalBtnTexAct 				= new Texture2D[2];
-    private int signalMode = 0;
+    private int signalMode = SIGNAL_MODE_WALK;
     public const int SIGNAL_MODE_WALK	= 0;
     public const int SIGNAL_MODE_STOP	= 1;
     private bool      			bVisbleSignalBtn 				= true;
@@ -41,7 +41,7 @@ public class GUITouchScroll : MonoBehaviour
 
     float fullscreenVelocity;
     float fullscreenStartTime;
-    private int fullscreenMode = 0;
+    private int fullscreenMode = FULLSCREEN_MODE_OFF;
     public const int FULLSCREEN_MODE_OFF	= 0;
     public const int FULLSCREEN_MODE_ON	= 1;
     
@@ -239,7 +239,7 @@ public class GUITouchScroll : MonoBehaviour
     	// スクロールメニューの向きを戻す
     	offsetMenuHeight = 0;
     	bVisbleFullBtn 				= true;
-    	fullscreenMode 				= 0;
+    	fullscreenMode 				= FULLSCREEN_MODE_OFF;
     	bVisbleSignalBtn 			= true;
     	signalMode = SIGNAL_MODE_WALK;
     	bBenchmarkStatus 			= BM_STATUS_PRE;
@@ -290,15 +290,15 @@ public class GUITouchScroll : MonoBehaviour
     			TouchBehaviour2 targetCamera = GetComponent<TouchBehaviour2>();
     			
     			
-    			if(fullscreenMode == 0){
-    				fullscreenMode = 1;
+    			if(fullscreenMode == FULLSCREEN_MODE_OFF){
+    				fullscreenMode = FULLSCREEN_MODE_ON;
     				
     				fullscreenVelocity = 1;
     				fullscreenStartTime = Time.time;
     				
     				targetCamera.SetFullscreenMode( true );
     			}else{
-    				fullscreenMode = 0;
+    				fullscreenMode = FULLSCREEN_MODE_OFF;
     				
     				fullscreenVelocity = 1;
     				fullscreenStartTime = Time.time;
