@@ -23,14 +23,14 @@ public class GUITouchScroll : MonoBehaviour
     public	Texture2D[] 		fullBtnTexAct 					= new Texture2D[2];
     public  Texture2D   		cancelBtnTex 					;
     public	Texture2D   		cancelBtnTexAct 				;
-    private bool      			bVisbleFullBtn 					= true;
+    private bool      			bVisibleFullBtn 					= true;
     
     public	Texture2D[] 		signalBtnTex 					= new Texture2D[2];
     public	Texture2D[] 		signalBtnTexAct 				= new Texture2D[2];
     private int signalMode = SIGNAL_MODE_WALK;
     public const int SIGNAL_MODE_WALK	= 0;
     public const int SIGNAL_MODE_STOP	= 1;
-    private bool      			bVisbleSignalBtn 				= true;
+    private bool      			bVisibleSignalBtn 				= true;
     
     private UnityScript.Lang.Array	arrBtnTex					= new UnityScript.Lang.Array();
     private UnityScript.Lang.Array	arrBtnTexAct				= new UnityScript.Lang.Array();
@@ -238,9 +238,9 @@ public class GUITouchScroll : MonoBehaviour
     	
     	// スクロールメニューの向きを戻す
     	offsetMenuHeight = 0;
-    	bVisbleFullBtn 				= true;
+    	bVisibleFullBtn 				= true;
     	fullscreenMode 				= FULLSCREEN_MODE_OFF;
-    	bVisbleSignalBtn 			= true;
+    	bVisibleSignalBtn 			= true;
     	signalMode = SIGNAL_MODE_WALK;
     	bBenchmarkStatus 			= BM_STATUS_PRE;
     	
@@ -282,7 +282,7 @@ public class GUITouchScroll : MonoBehaviour
  
   GUILayout.EndArea();
     	
-    if(bVisbleFullBtn){
+    if(bVisibleFullBtn){
     	GUILayout.BeginArea( new Rect(Screen.width - fullBtnTex[0].width, Screen.height - rowSize.y - fullBtnTex[0].height + offsetMenuHeight, fullBtnTex[0].width, fullBtnTex[0].height));
     		tempRect = new Rect(0, 0, fullBtnTex[0].width, fullBtnTex[0].height);
     		if( GUI.Button(tempRect, string.Empty, GetButtonStyle(fullBtnTex[fullscreenMode], fullBtnTexAct[fullscreenMode])) ){
@@ -310,7 +310,7 @@ public class GUITouchScroll : MonoBehaviour
     	GUILayout.EndArea();	
     }
     
-    if(bVisbleSignalBtn){
+    if(bVisibleSignalBtn){
     	GUILayout.BeginArea( new Rect(0, 0, signalBtnTex[0].width, signalBtnTex[0].height) );
     		tempRect = new Rect(0, 0, signalBtnTex[0].width, signalBtnTex[0].height);
     		if( GUI.Button(tempRect, string.Empty, GetButtonStyle(signalBtnTex[signalMode], signalBtnTexAct[signalMode])) ){
@@ -371,7 +371,7 @@ public class GUITouchScroll : MonoBehaviour
    	return style;
    }
    
-   public void DoWindow(int indowID)
+   public void DoWindow(int windowID)
    {
    	Vector2 listSize = new Vector2(windowRect.width - 2 * listMargin.x, 
 					  windowRect.height - 2 * listMargin.y);
@@ -476,8 +476,8 @@ public class GUITouchScroll : MonoBehaviour
     
     public void InitBenchmark(){
     	offsetMenuHeight = (int)rowSize.x;
-    	bVisbleFullBtn 	= false;
-    	bVisbleSignalBtn = false;
+    	bVisibleFullBtn 	= false;
+    	bVisibleSignalBtn = false;
     	
     	Invoke("StartBenchmark", 1);
     }
