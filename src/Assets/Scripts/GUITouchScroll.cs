@@ -74,7 +74,7 @@ public class GUITouchScroll : MonoBehaviour
    	public const int BM_STATUS_PRE		=0;
    	public const int BM_STATUS_DOING	=1;
    	public const int BM_STATUS_END		=2;
-   	private int 			bBenchmarkStatus				= BM_STATUS_PRE;
+   	private int 			benchmarkStatus				= BM_STATUS_PRE;
    	
    	private long score;
    	private int marginScore = 20;
@@ -171,9 +171,9 @@ public class GUITouchScroll : MonoBehaviour
     void Update(){
     	if(!bExiting)UpdateFps();
     	
-    	if(bBenchmarkStatus == BM_STATUS_DOING){
+    	if(benchmarkStatus == BM_STATUS_DOING){
     		score ++;
-    		if( animNode.GetComponent<Animation>().isPlaying == false) bBenchmarkStatus = BM_STATUS_END;
+    		if( animNode.GetComponent<Animation>().isPlaying == false) benchmarkStatus = BM_STATUS_END;
     	}
     	
     	
@@ -242,7 +242,7 @@ public class GUITouchScroll : MonoBehaviour
     	fullscreenMode 				= FULLSCREEN_MODE_OFF;
     	bVisibleSignalBtn 			= true;
     	signalMode = SIGNAL_MODE_WALK;
-    	bBenchmarkStatus 			= BM_STATUS_PRE;
+    	benchmarkStatus 			= BM_STATUS_PRE;
     	
     	PlayAnimation(1, 1);
     	
@@ -263,7 +263,7 @@ public class GUITouchScroll : MonoBehaviour
    	
    	UpdateFpsGUI();
    	
-   	if(bBenchmarkStatus == BM_STATUS_END){
+   	if(benchmarkStatus == BM_STATUS_END){
    		ShowBenchmarkScore();
    		
    		if( GUI.Button(new Rect( (Screen.width - btnReTry.width)/2, (Screen.height - btnReTry.height) * 2 / 3 - 50, btnReTry.width, btnReTry.height) , btnReTry )){
@@ -328,7 +328,7 @@ public class GUITouchScroll : MonoBehaviour
 	windowRect = new Rect(0, Screen.height - rowSize.y + offsetMenuHeight	, Screen.width , rowSize.y	);
 	GUI.Window (0, windowRect, DoWindow, "");
 	
-	if( (bBenchmarkStatus == BM_STATUS_DOING) ){
+	if( (benchmarkStatus == BM_STATUS_DOING) ){
    		if( GUI.Button( new Rect(0,0, cancelBtnTex.width, cancelBtnTex.height), string.Empty,
    			GetButtonStyle(cancelBtnTex, cancelBtnTexAct)) ){
    			
@@ -486,7 +486,7 @@ public class GUITouchScroll : MonoBehaviour
     	score = 0;
     	
     	animNode.GetComponent<Animation>().Rewind("motion0");
-    	bBenchmarkStatus = BM_STATUS_DOING;
+    	benchmarkStatus = BM_STATUS_DOING;
     	PlayAnimation(0, 1.247f);
     	audioNode.GetComponent<AudioSource>().Play();
     	
