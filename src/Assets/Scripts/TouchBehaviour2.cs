@@ -80,7 +80,6 @@ public class TouchBehaviour2 : MonoBehaviour
 			    speed = Vector3.zero;
 			    // ピンチイン ピンチアウト操作
 			    Touch touch0 =  Input.GetTouch(0);
-				Vector2 touch0dPos = touch0.deltaPosition;
 				
 				Touch touch1 =  Input.GetTouch(1);
 				
