@@ -110,8 +110,7 @@ public class GUITouchScroll : MonoBehaviour
     }
     
     public string formatInt(int i, int digit){
-    	string s = null;
-    	s = "0000000"+i;
+    	string s = "0000000"+i;
     	 
     	return s.Substring( (s.Length)-digit, digit );
     }
@@ -256,8 +255,7 @@ public class GUITouchScroll : MonoBehaviour
     
    	void OnGUI()
    	{
-     Rect tempRect;
-     tempRect = new Rect();
+     Rect tempRect = new Rect();
      
    	GUI.skin = optionsSkin;
    	
@@ -278,7 +276,7 @@ public class GUITouchScroll : MonoBehaviour
   
   GUILayout.BeginArea(new Rect(0, Screen.height - rowSize.y - backgroundTex.height + offsetMenuHeight, backgroundTex.width  , rowSize.y + backgroundTex.height));
   
-  	UnityEngine.GUI.DrawTexture( new Rect(0,0, backgroundTex.width , backgroundTex.height), backgroundTex, ScaleMode.StretchToFill, true, 0);
+  	GUI.DrawTexture( new Rect(0,0, backgroundTex.width , backgroundTex.height), backgroundTex, ScaleMode.StretchToFill, true, 0);
  
   GUILayout.EndArea();
     	
